@@ -29,7 +29,10 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            foreach (var behaviour in Behaviours(objects.ToList()).Where(started.Add).ToList()) Call(behaviour, "Start");
+            foreach (var behaviour in Behaviours(objects))
+            {
+                if (started.Add(behaviour)) Call(behaviour, "Start");
+            }
             var scene = objects.ToList();
             foreach (var behaviour in Behaviours(scene)) Call(behaviour, "FixedUpdate");
             foreach (var rb in scene.Select(o => o.GetComponent<Rigidbody>()))
