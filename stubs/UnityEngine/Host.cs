@@ -34,7 +34,8 @@ namespace UnityEngine
                 if (started.Add(behaviour)) Call(behaviour, "Start");
             }
             var scene = objects.ToList();
-            foreach (var behaviour in Behaviours(scene)) Call(behaviour, "FixedUpdate");
+            var behaviours = Behaviours(scene);
+            foreach (var behaviour in behaviours) Call(behaviour, "FixedUpdate");
             foreach (var rb in scene.Select(o => o.GetComponent<Rigidbody>()))
             {
                 if (rb != null && rb.constraints != RigidbodyConstraints.FreezeAll)
@@ -55,7 +56,7 @@ namespace UnityEngine
                 }
             }
             touching = now;
-            foreach (var behaviour in Behaviours(scene)) Call(behaviour, "Update");
+            foreach (var behaviour in behaviours) Call(behaviour, "Update");
             objects.RemoveAll(o => o.destroyed);
             Input.keys.Clear();
         }
