@@ -82,7 +82,7 @@ public class GameManager : MonoBehaviour
             {
                 // Random.Range with ints excludes the upper bound, giving 0 to 8.
                 int set = Random.Range(0, 9);
-                Instantiate(sets[set], new Vector3(spawnPoint.transform.position.x, spawnPoint.transform.position.y, spawnPoint.transform.position.z), sets[set].transform.rotation);
+                Instantiate(sets[set], spawnPoint.transform.position, sets[set].transform.rotation);
                 counterTime = 0;
             }
         }
