@@ -32,7 +32,7 @@ public class GameManager : MonoBehaviour
     public GameObject spawnPoint;
 
     /// <summary>
-    /// Nine slots: eight obstacle sets plus the spring, so Random.Range(0, 9) can pick any of them.
+    /// Nine slots: eight obstacle sets plus the spring, any of which Random.Range can pick.
     /// </summary>
     private GameObject[] sets = new GameObject[9];
 
@@ -81,7 +81,7 @@ public class GameManager : MonoBehaviour
             if(counterTime > spawnTime)
             {
                 // Random.Range with ints excludes the upper bound, giving 0 to 8.
-                int set = Random.Range(0, 9);
+                int set = Random.Range(0, sets.Length);
                 Instantiate(sets[set], spawnPoint.transform.position, sets[set].transform.rotation);
                 counterTime = 0;
             }
